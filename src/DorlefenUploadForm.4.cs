@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using RestSharp;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using Newtonsoft.Json;
 
 namespace Revit.SDK.Samples.ImportExport.CS
@@ -60,12 +59,11 @@ namespace Revit.SDK.Samples.ImportExport.CS
                 Text = "Version " + nextVersion, 
                 Value =  0
             };
-            // Setting SelectedItem here comes before defaultItem is in Items, and the handler
-            // below is not attached yet, so Checkin_type is not set from this default.
+            // defaultItem is selected once it is in Items and the handler below is attached, so
+            // Checkin_type is set from this default.
             ComboBox cbRevision = new ComboBox(
             ){
                 Name = "cbRevision_" + uploadFile.originalName(),
-                SelectedItem = defaultItem,
                 DisplayMember = "Text",
                 ValueMember = "Value",
             };
@@ -83,6 +81,7 @@ namespace Revit.SDK.Samples.ImportExport.CS
                 // one.
                 uploadFile.Checkin_type = ((dynamic)cbRevision.SelectedItem).Value;
             };
+            cbRevision.SelectedItem = defaultItem;
             this.tableExistingFiles.Controls.Add(cbRevision,2,tableExistingFiles.RowCount-1);
 
             TextBox txtChangeNotes = new TextBox(){

@@ -81,8 +81,8 @@ namespace Revit.SDK.Samples.ImportExport.CS
                 request.AlwaysMultipartFormData = true;
                 dynamic obj = JsonConvert.DeserializeObject(api.Execute(request).Content);
 
-                // Success is read from the JSON "success" value compared as the text "true".
-                if (obj.success != null && Convert.ToString(obj.success.Value) == "true")
+                // Success is read from the JSON "success" value.
+                if (obj.success != null && Convert.ToBoolean(obj.success.Value))
                 {
                     Uploaded_files++;
 

@@ -1,4 +1,3 @@
-using Microsoft.WindowsAPICodePack.Dialogs;
 using Newtonsoft.Json;
 using RestSharp;
 using Revit.SDK.Samples.ImportExport.CS;

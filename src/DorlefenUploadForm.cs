@@ -8,7 +8,6 @@ using System.Security.Cryptography;
 using RestSharp;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using Revit.SDK.Samples.ImportExport.CS.Export;
 
 namespace Revit.SDK.Samples.ImportExport.CS
@@ -59,48 +58,25 @@ namespace Revit.SDK.Samples.ImportExport.CS
         public JObject current_projects;
         public JArray current_folders;
 
-        private System.ComponentModel.IContainer components;
-        private TableLayoutPanel tableNewFiles;
-        private Label label1;
-        private Label label2;
-        private Label label3;
-        private Label label4;
-        private Label label5;
-        private Label label6;
-        private Label label7;
-        private Label label8;
         private Label lblFolder;
         private ComboBox containerComboBox;
         private Panel panel1;
         private Button btnUpload;
-        private LinkLabel linkSetAllTags;
-        private TableLayoutPanel tableTagAll;
         private PictureBox pictureBox1;
         private TabControl uploadTabs;
         private TabPage tabNewFiles;
         private TabPage tabExistingFiles;
         private Label label11;
         private Panel panel2;
-        private TableLayoutPanel tableSetAllExisting;
         private LinkLabel linkLabel1;
-        private TableLayoutPanel tableExistingFiles;
-        private Label label16;
-        private Label label18;
-        private Label label19;
-        private Label label20;
-        private Label label21;
-        private TableLayoutPanel tableLayoutPanel1;
         private Button btnAddFiles;
         private Label lblProgress;
 
         public DorlefenUploadForm(string exportDirectory, List<string> exportedFilePaths, MainForm mainForm)
         {
-            // Only the first form built claims the static UploadForm slot; later instances leave
-            // it pointing at the earlier form.
-            if (UploadForm is null)
-            {
-                UploadForm = this;
-            }
+            // The newest form holds the static UploadForm slot, so a login brings back the one
+            // that getResponseContent hid.
+            UploadForm = this;
             this.mainForm = mainForm;
             this.api = new RestClient(Constants.API_URL);
             this.export_directory = exportDirectory;
@@ -157,14 +133,11 @@ namespace Revit.SDK.Samples.ImportExport.CS
             // Clear file tables on each tab:
             tableNewFiles.Controls.Clear();
             tableNewFiles.RowStyles.Clear();
-            // The fields are pointed at fresh panels, so NewFilesTable and ExistingFilesTable
-            // return the new instances from here on.
-            tableNewFiles = new TableLayoutPanel();
+            // The same panels stay on their tabs and get their header rows back.
             InitializeNewFilesTable();
 
             tableExistingFiles.Controls.Clear();
             tableExistingFiles.RowStyles.Clear();
-            tableExistingFiles = new TableLayoutPanel();
             InitializeExistingFilesTable();
 
             // Re-initialise tag all files row:
@@ -288,6 +261,10 @@ namespace Revit.SDK.Samples.ImportExport.CS
                     {
                         int number = available_numbers.First();
                         file.Bim_file_number = number.ToString();
+                        foreach (TextBox txtFileNumber in tableNewFiles.Controls.Find("txtFileNumber_" + file.originalName(), true))
+                        {
+                            txtFileNumber.Text = file.Bim_file_number;
+                        }
                         available_numbers.RemoveAt(0);
                         files_updated++;
                     }
@@ -317,10 +294,9 @@ namespace Revit.SDK.Samples.ImportExport.CS
             {
                 foreach (UploadFile file in upload_files)
                 {
-                    // The code is stored on every file, but only the New Files table is searched
-                    // to mirror it into a per-file combo box.
+                    // The code is stored on every file and mirrored into its row on either tab.
                     file.Bim_suitability_code = (string)cbSuitability.SelectedItem;
-                    var cbSuits = tableNewFiles.Controls.Find(
+                    var cbSuits = uploadTabs.Controls.Find(
                         "cbSuitability_" + file.originalName(), true
                     );
                     // The per-file box is updated only when its name matches exactly one control.
