@@ -133,11 +133,13 @@ namespace Revit.SDK.Samples.ImportExport.CS
             // Clear file tables on each tab:
             tableNewFiles.Controls.Clear();
             tableNewFiles.RowStyles.Clear();
+            tableNewFiles.ColumnStyles.Clear();
             // The same panels stay on their tabs and get their header rows back.
             InitializeNewFilesTable();
 
             tableExistingFiles.Controls.Clear();
             tableExistingFiles.RowStyles.Clear();
+            tableExistingFiles.ColumnStyles.Clear();
             InitializeExistingFilesTable();
 
             // Re-initialise tag all files row:
