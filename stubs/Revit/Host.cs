@@ -25,7 +25,6 @@ static class Host
         var command = (IExternalCommand)assembly.CreateInstance((string)addIn.Element("FullClassName"));
 
         // Revit runs commands on its UI thread, which has a Windows Forms synchronization context.
-        Application.EnableVisualStyles();
         SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         var document = new Document(Path.GetFullPath(args[1]));
         string message = "";
