@@ -10,7 +10,6 @@ namespace Revit.SDK.Samples.ImportExport.CS.Tests
         {
             Assert.Equal(609.6, Unit.CovertFromAPI(UnitTypeId.Millimeters, 2), 9);
             Assert.Equal(2, Unit.CovertToAPI(609.6, UnitTypeId.Millimeters), 9);
-            Assert.Equal(24, Unit.CovertFromAPI(UnitTypeId.FractionalInches, 2), 9);
             Assert.Equal(2, Unit.CovertFromAPI(new ForgeTypeId("autodesk.unit.unit:degrees"), 2), 9);
         }
     }

@@ -50,7 +50,7 @@ app.MapPost("/oauth/token", async (HttpRequest request) =>
         return Results.Json(new { error = "invalid_grant", error_description = "The user name or password is incorrect." }, statusCode: 400);
     string token = Guid.NewGuid().ToString("N");
     tokens[token] = form["username"]!;
-    return Results.Json(new { access_token = token, token_type = "Bearer" });
+    return Results.Json(new { access_token = token });
 });
 
 app.MapGet("/projects", async (HttpRequest request) =>
