@@ -89,7 +89,9 @@ namespace Revit.SDK.Samples.ImportExport.CS
             RestRequest check_file_request = new RestRequest("project/" + selected_project["project_id"] + "/file-vault/check-file", Method.POST);
             check_file_request.AddParameter("access_token", Properties.Settings.Default.AuthToken);
             check_file_request.AddParameter("file_name", file_name);
-            return JsonConvert.DeserializeObject(api.Execute(check_file_request).Content);
+            // Null when the check failed: no answer, or an error status.
+            IRestResponse response = api.Execute(check_file_request);
+            return response.IsSuccessful ? JsonConvert.DeserializeObject(response.Content) : null;
         }
     }
 }

@@ -54,10 +54,11 @@ namespace Revit.SDK.Samples.ImportExport.CS
             tableNewFiles.Controls.Add(cbRole, 4, (tableNewFiles.RowCount - 1));
 
             // add file number text box
-            string file_number = (JValue.Equals(file_info["bim_named"], true) ? file_info["tags"]["bim_file_number"] : "");
+            string file_number = (file_info["bim_named"].Value == true ? file_info["tags"]["bim_file_number"] : "");
             
             // The initial Text is set before the TextChanged handler exists, so it does not reach
-            // uploadFile. Only a later change to the text does.
+            // uploadFile, which takes the same number from check-file. Only a later change to the
+            // text does.
             TextBox txtFileNumber = new TextBox { Name = ("txtFileNumber_" + uploadFile.originalName()), Text = file_number };
             txtFileNumber.TextChanged += new EventHandler((object objSender, EventArgs eventArgs) =>
             {

@@ -79,7 +79,21 @@ namespace Revit.SDK.Samples.ImportExport.CS
 
                 // Forces multipart encoding so the file and the form fields go in one body.
                 request.AlwaysMultipartFormData = true;
-                dynamic obj = JsonConvert.DeserializeObject(api.Execute(request).Content);
+                IRestResponse response = api.Execute(request);
+                // The writer closes the file once it is sent; this also closes it when the request
+                // failed before that.
+                fs.Close();
+                dynamic obj = null;
+                try { obj = JsonConvert.DeserializeObject(response.Content); }
+                catch (JsonException) when (!response.IsSuccessful) { }
+
+                // No answer at all (or one that is not JSON) is shown, and the upload stops.
+                if (obj == null)
+                {
+                    MessageBox.Show("Upload failed: " + (response.ErrorMessage ?? response.StatusDescription));
+                    In_progress = false;
+                    return;
+                }
 
                 // Success is read from the JSON "success" value.
                 if (obj.success != null && Convert.ToBoolean(obj.success.Value))
@@ -120,8 +134,6 @@ namespace Revit.SDK.Samples.ImportExport.CS
                         return;
                     }
                 }
-                
-                fs.Close();
             }
 
             // Lists are cleared only when every queued file succeeded.

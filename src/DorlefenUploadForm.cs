@@ -159,6 +159,11 @@ namespace Revit.SDK.Samples.ImportExport.CS
         {
             string fileName = Path.GetFileName(file_path);
             dynamic bim_file = checkFile(fileName);
+            if (bim_file == null)
+            {
+                MessageBox.Show(fileName + " could not be checked - please try again later.");
+                return;
+            }
 
             UploadFile upload_file = new UploadFile(file_path, bim_file, this);
             // Duplicates are skipped; the tab labels are refreshed only when a file is actually
@@ -319,8 +324,11 @@ namespace Revit.SDK.Samples.ImportExport.CS
         public Dictionary<string, dynamic> getResponseContent(IRestResponse response)
         {
             // The body is parsed before the status is checked, so every branch below works on the
-            // parsed dictionary.
-            var response_content = JsonConvert.DeserializeObject<Dictionary<string, dynamic>>(response.Content);
+            // parsed dictionary. An empty body, or an error status's body that is not JSON, gives
+            // an empty one.
+            Dictionary<string, dynamic> response_content = new Dictionary<string, dynamic>();
+            try { response_content = JsonConvert.DeserializeObject<Dictionary<string, dynamic>>(response.Content) ?? response_content; }
+            catch (JsonException) when (!response.IsSuccessful) { }
             switch (response.StatusCode)
             {
                 case HttpStatusCode.OK:
@@ -331,13 +339,15 @@ namespace Revit.SDK.Samples.ImportExport.CS
                     return response_content;
                 case HttpStatusCode.NoContent:
                     return response_content;
-                // This form is hidden while the login dialog runs modally. Afterwards execution
-                // falls through to the final return, so the caller receives the 401 body as if it
-                // were a success.
+                // This form is hidden while the login dialog runs modally, and shown again even when
+                // the login is cancelled. The caller gets an empty result, not the 401 body, and the
+                // user repeats the action.
                 case HttpStatusCode.Unauthorized:
                     this.Hide();
                     var loginForm = new LoginForm(mainForm.MainData);
                     loginForm.ShowDialog();
+                    this.Show();
+                    response_content = new Dictionary<string, dynamic>();
                     break;
                 case HttpStatusCode.Forbidden:
                     // Forbidden replies carry their text under "message", while other failures use

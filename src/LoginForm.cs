@@ -28,7 +28,9 @@ namespace Revit.SDK.Samples.ImportExport.CS
             request.AddParameter("username", txtUsername.Text);
             request.AddParameter("password", txtPassword.Text);
             IRestResponse response = new RestClient(Constants.API_URL).Execute(request);
-            JObject content = JsonConvert.DeserializeObject<JObject>(response.Content);
+            JObject content = null;
+            try { content = JsonConvert.DeserializeObject<JObject>(response.Content); }
+            catch (JsonException) when (!response.IsSuccessful) { }
             if (response.StatusCode != HttpStatusCode.OK)
             {
                 MessageBox.Show((string)content?["error_description"] ?? response.ErrorMessage ?? response.StatusDescription);

@@ -46,6 +46,11 @@ namespace Revit.SDK.Samples.ImportExport.CS
                 upload_type = UploadXTypes.EXISTING;
                 file_id = (string)checkFileResult.file.file_id;
             }
+            else if (checkFileResult.bim_named.Value == true)
+            {
+                // The new file's row shows the number its name carries.
+                Bim_file_number = (string)checkFileResult.tags.bim_file_number;
+            }
             // The new file's row shows this description without raising its TextChanged event.
             Bim_description = (string)checkFileResult.non_bim_name;
         }

@@ -33,13 +33,16 @@ namespace Revit.SDK.Samples.ImportExport.CS.Tests
         }
 
         // Answers the dialog on top, if it is one, once this tick is over (Mono skips a timer's ticks
-        // while its handler runs); the password queue keeps its last entry.
+        // while its handler runs); the password queue keeps its last entry, and a null one cancels
+        // the login.
         void Answer(Form form)
         {
             if (form is LoginForm)
             {
+                string password = Passwords.Count > 1 ? Passwords.Dequeue() : Passwords.Peek();
+                if (password == null) { form.BeginInvoke((Action)form.Close); return; }
                 Find<TextBox>(form, "txtUsername").Text = "anna";
-                Find<TextBox>(form, "txtPassword").Text = Passwords.Count > 1 ? Passwords.Dequeue() : Passwords.Peek();
+                Find<TextBox>(form, "txtPassword").Text = password;
                 form.BeginInvoke((Action)Find<Button>(form, "btnLogin").PerformClick);
             }
             else if (form?.GetType().Name == "MessageBoxForm")
@@ -85,6 +88,12 @@ namespace Revit.SDK.Samples.ImportExport.CS.Tests
         {
             LinkLabel link = Find<LinkLabel>(root, name);
             typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+        }
+
+        /// <summary>Points the form at a port where no service answers.</summary>
+        public static void Offline(DorlefenUploadForm form)
+        {
+            typeof(DorlefenUploadForm).GetField("api", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, new RestSharp.RestClient("http://127.0.0.1:1/"));
         }
 
         public static T Find<T>(Control root, string name) where T : Control

@@ -69,6 +69,11 @@ namespace Revit.SDK.Samples.ImportExport.CS.Tests
                 Harness.Find<Button>(form, "btnAddFiles").PerformClick();
                 Assert.Equal(new[] { "plain.ifc", "notes.pdf" }, Names(form));
                 Assert.Equal("New Files (2)", Tabs(form)[0]);
+
+                Harness.Offline(form);
+                ui.FilesToAdd = new[] { ui.File("late.pdf") };
+                Harness.Find<Button>(form, "btnAddFiles").PerformClick();
+                Assert.Equal(("late.pdf could not be checked - please try again later.", 2), (ui.Messages.Last(), Names(form).Length));
             }
         }
 
@@ -194,6 +199,12 @@ namespace Revit.SDK.Samples.ImportExport.CS.Tests
                 Harness.Find<Button>(form, "btnUpload").PerformClick();
                 Assert.Equal("Upload failed: The access token is missing or has expired.", ui.Messages.Last());
                 Assert.Equal(new[] { Stored }, Names(form));
+
+                Harness.Offline(form);
+                ui.Messages.Clear();
+                Harness.Find<Button>(form, "btnUpload").PerformClick();
+                Assert.StartsWith("Upload failed: ", ui.Messages.Single());
+                Assert.Equal((Stored, true), (Names(form).Single(), Harness.Find<Button>(form, "btnUpload").Enabled));
             }
         }
 
@@ -207,7 +218,10 @@ namespace Revit.SDK.Samples.ImportExport.CS.Tests
                 Func<Control[]> rows = () => new[] { Harness.Find<ComboBox>(form, "cbOriginator_HBO-DAR-ZZ-01-M3-A-0001.ifc"), Harness.Find<ComboBox>(form, "cbRevision_" + Stored) };
                 Control[] before = rows();
                 Settings.Default.AuthToken = "expired";
+                ui.Passwords = new Queue<string>(new[] { null, "anna-pass" });
                 Harness.ClickLink(form, "linkSetAllTags");
+                Harness.Find<Button>(form, "btnFileNumber").PerformClick();
+                Assert.Equal((true, "expired"), (form.Visible, Settings.Default.AuthToken));
                 Harness.Find<Button>(form, "btnFileNumber").PerformClick();
                 Assert.True(form.Visible);
                 Assert.NotEqual("expired", Settings.Default.AuthToken);
@@ -244,7 +258,9 @@ namespace Revit.SDK.Samples.ImportExport.CS.Tests
                 Assert.Equal(general, fail(HttpStatusCode.Forbidden, "{}"));
                 Assert.Equal("Bad input", fail(HttpStatusCode.BadRequest, "{\"error_description\":\"Bad input\"}"));
                 Assert.Equal(general, fail(HttpStatusCode.InternalServerError, "{\"message\":\"ignored\"}"));
-                Assert.Equal(new[] { "No access", general, "Bad input", general }, ui.Messages);
+                Assert.Equal(general, fail(HttpStatusCode.Forbidden, ""));
+                Assert.Equal(general, fail(HttpStatusCode.BadGateway, "<html>Bad Gateway</html>"));
+                Assert.Equal(new[] { "No access", general, "Bad input", general, general, general }, ui.Messages);
             }
         }
     }
