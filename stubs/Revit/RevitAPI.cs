@@ -59,7 +59,7 @@ namespace Autodesk.Revit.UI
 {
     using Autodesk.Revit.DB;
 
-    public enum Result { Succeeded, Failed, Cancelled }
+    public enum Result { Succeeded, Failed }
 
     public interface IExternalCommand
     {
@@ -89,7 +89,7 @@ namespace Autodesk.Revit.Attributes
 {
     using System;
 
-    public enum TransactionMode { Manual, ReadOnly }
+    public enum TransactionMode { Manual }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class TransactionAttribute : Attribute
