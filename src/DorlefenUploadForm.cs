@@ -9,6 +9,7 @@ using RestSharp;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Revit.SDK.Samples.ImportExport.CS.Export;
+using Unit = Revit.SDK.Samples.ImportExport.CS.Unit;
 
 namespace Revit.SDK.Samples.ImportExport.CS
 {
