@@ -102,7 +102,7 @@ namespace Revit.SDK.Samples.ImportExport.CS
         private async Task removeUploadFile(UploadFile uploadFile)
         {
             bool removed = false;
-            if (uploadFile.upload_type == UploadXTypes.EXISTING)
+            if (uploadFile.upload_type == UploadTypes.EXISTING)
             {
                 removed = existing_files.Remove(uploadFile);
             }

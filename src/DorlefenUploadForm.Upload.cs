@@ -48,14 +48,14 @@ namespace Revit.SDK.Samples.ImportExport.CS
                
                 // New files need a target folder, name and description. Check-ins of existing
                 // documents carry check-in type, checkout and change-note data instead.
-                switch ((UploadFile.UploadType)uploadFile.upload_type)
+                switch (uploadFile.upload_type)
                 {
-                    case UploadFile.UploadType.New:
+                    case UploadTypes.NEW:
                         request.AddParameter("folder_id", selected_container["folder_id"]);
                         request.AddParameter("file_name", uploadFile.bimName());
                         request.AddParameter("bim_description", uploadFile.Bim_description);
                         break;
-                    case UploadFile.UploadType.Existing:
+                    case UploadTypes.EXISTING:
                         request.AddParameter("checkin_type", uploadFile.Checkin_type);
                         request.AddParameter("bim_status_code", uploadFile.Bim_suitability_code);
                         request.AddParameter("keep_checked_out", uploadFile.Keep_checked_out);

@@ -4,18 +4,16 @@ using System.Windows.Forms;
 
 namespace Revit.SDK.Samples.ImportExport.CS
 {
-    public enum UploadXTypes { NEW, EXISTING }
+    public enum UploadTypes { NEW, EXISTING }
 
     /// <summary>
     /// A file queued on the upload form, with the tags and options that are sent with it.
     /// </summary>
     public class UploadFile
     {
-        public enum UploadType { New = UploadXTypes.NEW, Existing = UploadXTypes.EXISTING }
-
         DorlefenUploadForm form;
         public string full_path;
-        public UploadXTypes upload_type;
+        public UploadTypes upload_type;
         public string file_id;
 
         public string Bim_originator_code { get; set; }
@@ -43,7 +41,7 @@ namespace Revit.SDK.Samples.ImportExport.CS
             this.form = form;
             if (checkFileResult.file != null)
             {
-                upload_type = UploadXTypes.EXISTING;
+                upload_type = UploadTypes.EXISTING;
                 file_id = (string)checkFileResult.file.file_id;
             }
             else if (checkFileResult.bim_named.Value == true)
@@ -101,7 +99,7 @@ namespace Revit.SDK.Samples.ImportExport.CS
         /// </summary>
         public void removeFromUI()
         {
-            TableLayoutPanel table = upload_type == UploadXTypes.EXISTING ? form.ExistingFilesTable : form.NewFilesTable;
+            TableLayoutPanel table = upload_type == UploadTypes.EXISTING ? form.ExistingFilesTable : form.NewFilesTable;
             foreach (Control control in table.Controls.Cast<Control>().Where(c => c.Name.EndsWith("_" + originalName())).ToList())
             {
                 table.Controls.Remove(control);

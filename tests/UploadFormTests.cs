@@ -181,7 +181,7 @@ namespace Revit.SDK.Samples.ImportExport.CS.Tests
                 ui.WaitFor(() => form.IsDisposed && progress.Text == "Upload Complete.");
                 Assert.Equal(new[] { "Please select a folder before uploading files!", "All files were successfully uploaded to Dorlefen.", "Are you finished uploading files?" }, ui.Messages);
 
-                Assert.Equal(UploadXTypes.EXISTING, Harness.Files(ui.Upload(model, rvt: false))[0].upload_type);
+                Assert.Equal(UploadTypes.EXISTING, Harness.Files(ui.Upload(model, rvt: false))[0].upload_type);
             }
         }
 
