@@ -5,7 +5,7 @@ using Autodesk.Revit.DB;
 namespace Revit.SDK.Samples.ImportExport.CS
 {
     /// <summary>
-    /// The class is a helper class for unit convertion.
+    /// The class is a helper class for unit conversion.
     /// </summary>
     static class Unit
     {
@@ -14,11 +14,11 @@ namespace Revit.SDK.Samples.ImportExport.CS
         /// </summary>
         /// <param name="value">The value which need to be converted </param>
         /// <param name="to">The specific unit</param>
-        public static double CovertFromAPI(ForgeTypeId to, double value)
+        public static double ConvertFromAPI(ForgeTypeId to, double value)
         {
             // The ratio is display units per foot, so multiplying converts feet to that unit; for
             // example, 2 ft in millimeters gives 2 * 304.8 = 609.6.
-            return value *= ImperialDutRatio(to);
+            return value * ImperialDutRatio(to);
         }
 
         /// <summary>
@@ -26,10 +26,10 @@ namespace Revit.SDK.Samples.ImportExport.CS
         /// </summary>
         /// <param name="value">The value which need to be converted</param>
         /// <param name="from">The specific unit</param>
-        public static double CovertToAPI(double value, ForgeTypeId from)
+        public static double ConvertToAPI(double value, ForgeTypeId from)
         {
             // Dividing by the same ratio reverses the conversion, so 609.6 mm gives back 2 ft.
-            return value /= ImperialDutRatio(from);
+            return value / ImperialDutRatio(from);
         }
 
         /// <summary>
