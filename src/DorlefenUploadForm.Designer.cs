@@ -5,7 +5,7 @@ namespace Revit.SDK.Samples.ImportExport.CS
 
     public partial class DorlefenUploadForm : Form
     {
-        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkSetAllTags_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             if (!this.tableTagAll.Visible)
             { 
@@ -24,7 +24,7 @@ namespace Revit.SDK.Samples.ImportExport.CS
 
         }
 
-        private void linkLabel1_LinkClicked_1(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             if (!this.tableSetAllExisting.Visible)
             {
@@ -38,7 +38,7 @@ namespace Revit.SDK.Samples.ImportExport.CS
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnAddFiles_Click(object sender, EventArgs e)
         {
             OpenFileDialog dlgOpenFile = new OpenFileDialog();
             dlgOpenFile.Multiselect = true;
@@ -161,7 +161,7 @@ namespace Revit.SDK.Samples.ImportExport.CS
             this.btnAddFiles.Name = "btnAddFiles";
             this.btnAddFiles.Size = new System.Drawing.Size(90, 25);
             this.btnAddFiles.Text = "Add Files";
-            this.btnAddFiles.Click += new EventHandler(this.button1_Click);
+            this.btnAddFiles.Click += new EventHandler(this.btnAddFiles_Click);
 
             this.btnUpload.Location = new System.Drawing.Point(475, 63);
             this.btnUpload.Name = "btnUpload";
@@ -191,7 +191,7 @@ namespace Revit.SDK.Samples.ImportExport.CS
             this.linkSetAllTags.Location = new System.Drawing.Point(6, 6);
             this.linkSetAllTags.Name = "linkSetAllTags";
             this.linkSetAllTags.Text = "[Set all tags at once]";
-            this.linkSetAllTags.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
+            this.linkSetAllTags.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkSetAllTags_LinkClicked);
 
             this.tableTagAll.ColumnCount = 7;
             this.tableTagAll.Location = new System.Drawing.Point(3, 25);
@@ -227,7 +227,7 @@ namespace Revit.SDK.Samples.ImportExport.CS
             this.linkLabel1.Location = new System.Drawing.Point(6, 6);
             this.linkLabel1.Name = "linkLabel1";
             this.linkLabel1.Text = "[Set all options at once]";
-            this.linkLabel1.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked_1);
+            this.linkLabel1.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
 
             this.panel2.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.panel2.AutoScroll = true;
