@@ -23,10 +23,8 @@ namespace Revit.SDK.Samples.ImportExport.CS
             bim_file_request.AddParameter("access_token", Properties.Settings.Default.AuthToken);
             var response = api.Execute(bim_file_request);
             Dictionary<string, Object> result = getResponseContent(response);
-            if (result.ContainsKey("bim_file_numbers"))
+            if (result.TryGetValue("bim_file_numbers", out object json_bim_file_numbers))
             {
-                object json_bim_file_numbers = null;
-                result.TryGetValue("bim_file_numbers", out json_bim_file_numbers);
                 return ((JArray)json_bim_file_numbers).ToObject<List<int>>();
             }
             return bim_file_numbers;
@@ -44,13 +42,13 @@ namespace Revit.SDK.Samples.ImportExport.CS
             JArray user_work_folders = (JArray)selected_project["user_folder_write_permissions"];
             if (selected_project["folders_recursive"] != null)
             {
-                JToken job = selected_project["folders_recursive"];
-                if (job != null && job.Type != JTokenType.Null)
+                JToken folders_recursive = selected_project["folders_recursive"];
+                if (folders_recursive != null && folders_recursive.Type != JTokenType.Null)
                 {
-                    current_folders = (JArray)job;
+                    current_folders = (JArray)folders_recursive;
                     containerComboBox.DisplayMember = "folder_name";
                     containerComboBox.ValueMember = "folder_id";
-                    processChildFoldersRecursive("", (JArray)job, user_work_folders);
+                    processChildFoldersRecursive("", current_folders, user_work_folders);
                 }
             }
         }
@@ -67,7 +65,7 @@ namespace Revit.SDK.Samples.ImportExport.CS
                 {
                     // The copy is renamed, so the indented name never reaches the entries held in
                     // current_folders.
-                    dynamic new_folder = (JObject)folder.DeepClone();
+                    dynamic new_folder = folder.DeepClone();
                     new_folder["folder_name"] = indent_prefix + "- " + folder["folder_name"];
                     containerComboBox.Items.Add(new_folder);
                     // Children are visited only under a writable folder, so a writable folder

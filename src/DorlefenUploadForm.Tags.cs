@@ -20,13 +20,9 @@ namespace Revit.SDK.Samples.ImportExport.CS
             // empty and no handler attached.
             if (selectedProjectTags[tag_key].Type == JTokenType.Object)
             {
-                foreach (JToken child in selectedProjectTags[tag_key])
+                foreach (JProperty property in selectedProjectTags[tag_key])
                 {
-                    // Children of a JObject are always JProperty, so this cast holds.
-                    JProperty property = (JProperty)child;
-                    String tag_name = property.Name;
-                    JToken tag_code = property.Value;
-                    cb.Items.Add(new { Value = tag_code, Text = tag_name });
+                    cb.Items.Add(new { Value = property.Value, Text = property.Name });
                 }
                 // Each call adds one more handler, so populating the same box twice makes
                 // updateTag run twice per change.
@@ -42,12 +38,9 @@ namespace Revit.SDK.Samples.ImportExport.CS
             JObject selectedProjectTags = mainForm.selectedProject();
             if (selectedProjectTags[tag_key].Type == JTokenType.Object)
             {
-                foreach (JToken child in selectedProjectTags[tag_key])
+                foreach (JProperty property in selectedProjectTags[tag_key])
                 {
-                    JProperty property = (JProperty)child;
-                    String tag_name = property.Name;
-                    JToken tag_code = property.Value;
-                    cb.Items.Add(new { Value = tag_code, Text = tag_name });
+                    cb.Items.Add(new { Value = property.Value, Text = property.Name });
                 }
                 // A null SelectedItem, as after clearing the box, is skipped so no file gets a
                 // null code.
@@ -96,7 +89,6 @@ namespace Revit.SDK.Samples.ImportExport.CS
 
         private void containerComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            JObject selectedContainer = (JObject)containerComboBox.SelectedItem;
         }
 
         private async Task removeUploadFile(UploadFile uploadFile)

@@ -66,13 +66,12 @@ namespace Revit.SDK.Samples.ImportExport.CS
                 // FileShare.ReadWrite lets the file be read while another process holds it open
                 // for writing.
                 FileStream fs = new FileStream(uploadFile.full_path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                FileInfo fi = new FileInfo(uploadFile.full_path);
 
                 request.Files.Add(new FileParameter
                 {
                     Name = "file",
                     Writer = (s) => { fs.CopyTo(s); fs.Dispose(); },
-                    FileName = Path.GetFileName(fi.FullName),
+                    FileName = uploadFile.originalName(),
                     ContentType = null,
                     ContentLength = fs.Length
                 });
