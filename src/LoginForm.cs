@@ -13,11 +13,8 @@ namespace Revit.SDK.Samples.ImportExport.CS
     /// </summary>
     public partial class LoginForm : Form
     {
-        MainData mainData;
-
         public LoginForm(MainData mainData)
         {
-            this.mainData = mainData;
             InitializeComponent();
         }
 
